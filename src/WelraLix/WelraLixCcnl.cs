@@ -14,6 +14,8 @@ namespace WelraLix
 {
     public class WelraLixCcnl
     {
+        private static string PortalUrl => Environment.GetEnvironmentVariable("CCNL_PORTAL_URL") ?? "https://ccnl-portal.example";
+
         public static (string, string, bool, string) Esegui(string username , string password ,out CalteVioWrapper wrapper)
         {
 
@@ -26,13 +28,13 @@ namespace WelraLix
             {
                 try
                 {
-                    wrapper = new WelraLix.CalteVioWrapper("https://ccnl-portal.example", username, password);
+                    wrapper = new WelraLix.CalteVioWrapper(PortalUrl, username, password);
                     var _CSRFToken = wrapper.GetCSRFToken();
                 }
                 catch (Exception ex)
                 {
                     string strTest = ex.Message;
-                    result = "Eccezione GetCSRFToken https://ccnl-portal.example " + username;
+                    result = "Eccezione GetCSRFToken " + PortalUrl + " " + username;
                       return (result, error, isActiveUser.Item1, isActiveUser.Item2);
                 }
 
@@ -55,7 +57,7 @@ namespace WelraLix
 
                 {
                     string strTest = ex.Message;
-                    result = "Eccezione GetAccountStatus https://ccnl-portal.example " + username;
+                    result = "Eccezione GetAccountStatus " + PortalUrl + " " + username;
                     return (result, error, isActiveUser.Item1, isActiveUser.Item2);
 
                 }
@@ -75,7 +77,7 @@ namespace WelraLix
             string tempHTMLLocation = Path.Combine("C:\\","flexlm");
             tempHTMLLocation = Path.Combine(tempHTMLLocation, "pdf");
             tempHTMLLocation = Path.Combine(tempHTMLLocation, "temp.html");
-            const string LandingPage = "https://ccnl-portal.example/api/v1/users/form-bridge";
+            string LandingPage = PortalUrl + "/api/v1/users/form-bridge";
             var formValues = new Dictionary<string, string>
             {
                 { "email", apiWrapper.Username },
