@@ -60,6 +60,7 @@ namespace WelraLix
 
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             SessionCookie = response.Cookies["__Secure-next-auth.session-token"];
+            response.Close();
 
             return TokenCSRF;
         }
