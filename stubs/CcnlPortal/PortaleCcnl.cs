@@ -129,7 +129,7 @@ namespace CcnlPortal
 					message = "Utente o password non validi";
 				}
 				status = 200;
-				nota = esito + " " + message;
+				nota = "status " + esito + ", " + message;
 				testo = new JObject { ["status"] = esito, ["body"] = new JObject { ["success"] = attivo, ["message"] = message } }.ToString(Formatting.None);
 			}
 			else if (percorso == "POST /api/v1/users/form-bridge")
