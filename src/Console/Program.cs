@@ -50,9 +50,13 @@ namespace WelraLix
                 }
 
                 var resultWrap = WelraLixCcnl.Esegui(username, password, out var wrap);
-                if (wrap != null)
+                if (wrap != null && resultWrap.Item3)
                 {
                     await WelraLixCcnl.LoginAutomaticaRedirectCcnl(wrap, codiceCCNL, sezioneCCNL);
+                }
+                else
+                {
+                    MessageBox.Show("Funzione Suite Ccnl non attiva ", "Esempio S.r.l.", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
             catch (Exception ex)
