@@ -95,6 +95,7 @@ namespace WelraLix
                 File.Delete(tempHTMLLocation);
             }
 
+            Directory.CreateDirectory(Path.GetDirectoryName(tempHTMLLocation));
             using (FileStream fs = new FileStream(tempHTMLLocation, FileMode.CreateNew, FileSystemRights.Write, FileShare.None, 4096, FileOptions.None, fileSecurity))
             {
                 using (StreamWriter writer = new StreamWriter(fs, System.Text.Encoding.UTF8))
