@@ -137,7 +137,7 @@ namespace WelraLix
 
             var response = request.GetResponse() as HttpWebResponse;
 
-            var encoding = System.Text.Encoding.GetEncoding(response.CharacterSet);
+            var encoding = string.IsNullOrEmpty(response.CharacterSet) ? System.Text.Encoding.UTF8 : System.Text.Encoding.GetEncoding(response.CharacterSet);
 
             using (var streamReader = new StreamReader(response.GetResponseStream(), encoding))
             {
