@@ -83,9 +83,9 @@ namespace WelraLix
             }
 
             ResultClass response = new ResultClass();
-            HttpWebResponse ossarchivioResponse = (HttpWebResponse)request.GetResponse();
+            HttpWebResponse httpResponse = (HttpWebResponse)request.GetResponse();
 
-            using (var streamReader = new StreamReader(ossarchivioResponse.GetResponseStream()))
+            using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
             {
                 response = JsonHelper.JsonToRequest<ResultClass>(streamReader.ReadToEnd());
             }
