@@ -29,18 +29,17 @@ namespace WelraLix
                 try
                 {
                     wrapper = new WelraLix.CalteVioWrapper(PortalUrl, username, password);
-                    var _CSRFToken = wrapper.GetCSRFToken();
+                    wrapper.GetCSRFToken();
                 }
                 catch (Exception ex)
                 {
-                    string strTest = ex.Message;
                     result = "Eccezione GetCSRFToken " + PortalUrl + " " + username;
                       return (result, error, isActiveUser.Item1, isActiveUser.Item2);
                 }
 
                     try
                     {
-                        var _sessionCookie = wrapper.GetToken();
+                        wrapper.GetToken();
                     }
                     catch (Exception ex)
                     {
@@ -56,7 +55,6 @@ namespace WelraLix
                 catch (Exception ex)
 
                 {
-                    string strTest = ex.Message;
                     result = "Eccezione GetAccountStatus " + PortalUrl + " " + username;
                     return (result, error, isActiveUser.Item1, isActiveUser.Item2);
 
